@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Grinder.Plugins;
 using Grinder.Renamer;
-using NDesk.Options;
+using Mono.Options;
 namespace grinder_console
 {
     class Program
