@@ -235,10 +235,8 @@ namespace grinder_console
         /// <param name="parameterSet">Parameter set used to generate help</param>
         static void ShowHelpMessage(OptionSet parameterSet)
         {
-            string name = Path.GetFileName(Environment.GetCommandLineArgs()[0]);
-
             Console.WriteLine("");
-            Console.WriteLine("Usage: " + name + " [options]");
+            Console.WriteLine("Usage: " + ExecutableName + " [options]");
             Console.WriteLine("");
             Console.WriteLine("Options:");
 
