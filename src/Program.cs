@@ -192,12 +192,12 @@ namespace grinder_console
                 // output matches a real run when no file fails.
                 if (!simulate)
                 {
-                    ProcessFileParams p2 = new ProcessFileParams(finput, newName, mode, output, overwrite);
+                    ProcessFileParams processParams = new ProcessFileParams(finput, newName, mode, output, overwrite);
 
                     try
                     {
                         // Process (Copy or move) the file
-                        FileRenamer.ProcessFile(p2);
+                        FileRenamer.ProcessFile(processParams);
                     }
                     catch (Exception ex)
                     {
